@@ -5,11 +5,11 @@ using ImsPosLibraryCore.Models;
 using Microsoft.Extensions.Caching.Memory;
 using SchemeEngine.Interface;
 using SchemeEngine.Model;
-using SchemeEngine.Service.Default;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
+using System.Text.Json;
 using System.Threading.Tasks;
 
 
@@ -22,9 +22,25 @@ namespace SchemeEngine
     public class SchemeCalculaionLib : SchemeCalculaionLibBase, ISchemeService
     {
         private readonly IMemoryCache _cache;
+        private readonly string _connectionString;
         public SchemeCalculaionLib(string connectionString, IMemoryCache memoryCache) : base(connectionString)
         {
             _cache = memoryCache;
+            _connectionString = connectionString;
+        }
+
+        /// <summary>
+        /// Runs SearchSchemeAndCalculate for the request's lines on the constructor's connection
+        /// string and returns the response as JSON.
+        /// </summary>
+        public string TestScheme(FunctionRequest<List<SchemeRequest>?> req)
+        {
+            if (req?.data == null)
+            {
+                return "No scheme request was given.";
+            }
+            var conUser = new ConnectingUser { userConnectionString = _connectionString };
+            return JsonSerializer.Serialize(SearchSchemeAndCalculate(conUser, req.data).GetAwaiter().GetResult());
         }
 
         public async Task<FunctionResponse<List<SchemeReturnModel>>> SearchSchemeAndCalculate(ConnectingUser conUser, List<SchemeRequest> req)
