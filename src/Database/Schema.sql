@@ -1,0 +1,97 @@
+-- The tables SchemeEngine reads, with the columns it reads (SQL Server). Run batch by batch: GO
+-- ends a batch, since CREATE VIEW must stand alone in its batch.
+CREATE TABLE SCHEME_MASTER (
+    SchemeNo VARCHAR(50),
+    SchemeDescription VARCHAR(200),
+    Type VARCHAR(50),
+    SchemeType VARCHAR(50),
+    Budget DECIMAL(18,4),
+    Claimable INT,
+    Prorata INT,
+    Qps INT,
+    Combi INT,
+    RetailerLevelScheme INT,
+    BudgetLevel VARCHAR(50),
+    FROMDATE DATETIME,
+    TODATE DATETIME,
+    STATUS INT,
+    RETAILERLEVELSCHEMETYPE INT
+);
+CREATE TABLE SCHEME_AREA_DETAIL (
+    SchemeNo VARCHAR(50),
+    DISTRIBUTOR VARCHAR(50)
+);
+CREATE TABLE SCHEME_BRAND_DETAIL (
+    SchemeNo VARCHAR(50),
+    MCode VARCHAR(50),
+    Channel VARCHAR(50),
+    DISTRIBUTOR VARCHAR(50)
+);
+CREATE TABLE SCHEME_DISCOUNT_RANGE (
+    SchemeNo VARCHAR(50),
+    AboveQty DECIMAL(18,4),
+    Uom VARCHAR(20),
+    SchemeType VARCHAR(50),
+    Value DECIMAL(18,4),
+    ValueType VARCHAR(20)
+);
+CREATE TABLE SCHEME_CHANNEL_EXCLUSION (
+    SchemeNo VARCHAR(50),
+    Channel VARCHAR(50),
+    SKU VARCHAR(50)
+);
+CREATE TABLE SCHEME_SUBTYPE_EXCLUSION (
+    SchemeNo VARCHAR(50),
+    Channel VARCHAR(50),
+    Subtype VARCHAR(50),
+    SKU VARCHAR(50)
+);
+CREATE TABLE SCHEME_BUDGET_VS_APPLIED (
+    SchemeNo VARCHAR(50),
+    COMPANYID VARCHAR(50)
+);
+CREATE TABLE RMD_ACLIST (
+    ACID VARCHAR(50),
+    customerID VARCHAR(50),
+    COMPANYID VARCHAR(50),
+    OutletType VARCHAR(50)
+);
+CREATE TABLE company (
+    COMPANYID VARCHAR(50)
+);
+CREATE TABLE PRICE_APPROVAL (
+    SCHEMENO VARCHAR(50),
+    RETAILERCODE VARCHAR(50),
+    PRODUCTCODE VARCHAR(50),
+    VALIDFROM DATETIME,
+    VALIDTO DATETIME,
+    TYPE VARCHAR(20),
+    APPROVEDSELLINGRATE DECIMAL(18,4),
+    APPROVEDDISCOUNT DECIMAL(18,4),
+    isApproved INT
+);
+CREATE TABLE PRICE_FORMULA_MASTER (
+    MCODE VARCHAR(50),
+    TODATE DATETIME,
+    DISTSELLINGPRICE DECIMAL(18,4)
+);
+CREATE TABLE MENUITEM (
+    MCODE VARCHAR(50),
+    DISMODE VARCHAR(20),
+    Weighable VARCHAR(10),
+    GWEIGHT DECIMAL(18,4)
+);
+CREATE TABLE CHANNEL_HIERARCHY (
+    TradeChannelCode VARCHAR(50),
+    TradeChannelName VARCHAR(100),
+    TradeTypeCode VARCHAR(50),
+    TradeTypeName VARCHAR(100),
+    OutletTypeCode VARCHAR(50),
+    OutletTypeName VARCHAR(100),
+    DISTRIBUTOR VARCHAR(50)
+);
+GO
+CREATE VIEW vwChannelHierarchy AS
+SELECT TradeChannelCode, TradeChannelName, TradeTypeCode, TradeTypeName, OutletTypeCode, OutletTypeName, DISTRIBUTOR
+FROM CHANNEL_HIERARCHY;
+GO
