@@ -23,7 +23,7 @@ namespace SchemeEngine
     {
         private readonly IMemoryCache _cache;
         private readonly string _connectionString;
-        public SchemeCalculaionLib(string connectionString, IMemoryCache memoryCache) : base(connectionString)
+        public SchemeCalculaionLib(string connectionString, IMemoryCache memoryCache) : base(connectionString, memoryCache)
         {
             _cache = memoryCache;
             _connectionString = connectionString;
@@ -46,7 +46,30 @@ namespace SchemeEngine
         public async Task<FunctionResponse<List<SchemeReturnModel>>> SearchSchemeAndCalculate(ConnectingUser conUser, List<SchemeRequest> req)
         {   
             List<SchemeReturnModel> result = new List<SchemeReturnModel>();
-           return  new FunctionResponse<List<SchemeReturnModel>>() { status = "oK" };
+            foreach (SchemeRequest r in req)
+            {
+                var schemeRows = await SchemeSearch(r.CompanyId, r.Mcode, r.Qty, r.RetailerCode, r.Amount, r.TotalWeight, r.RetailerLevelSchemeType, conUser);
+                foreach (var scheme in schemeRows.GroupBy(s => s.SchemeNo))
+                {
+                    // The slab that applies is the highest one whose AboveQty the line reaches, in
+                    // the slab's unit: amount, weight (KG or LTR) or quantity.
+                    var slab = scheme
+                        .Where(s => s.AboveQty <= (s.Unit == "AMOUNT" ? r.Amount : s.Unit == "KG" || s.Unit == "LTR" ? r.TotalWeight : r.Qty))
+                        .OrderByDescending(s => s.AboveQty)
+                        .FirstOrDefault();
+                    if (slab != null)
+                    {
+                        result.Add(new SchemeReturnModel
+                        {
+                            Mcode = r.Mcode,
+                            SchemeNo = slab.SchemeNo,
+                            SchemeDescription = slab.SchemeDescription,
+                            Discount = slab.ValueType == "PERCENT" ? r.Amount * slab.Value / 100 : slab.Value * r.Qty
+                        });
+                    }
+                }
+            }
+           return  new FunctionResponse<List<SchemeReturnModel>>() { status = "oK", result = result };
         }
         /// <summary>
         /// Lists brand rows of active schemes (STATUS 1, with today inside FROMDATE..TODATE) for
@@ -136,13 +159,13 @@ namespace SchemeEngine
                                           join SCHEME_BUDGET_VS_APPLIED sa on sm.SCHEMENO = sa.SCHEMENO 
                                           where sm.TODATE > GETDATE()";
 
-                var cachedSchemeMaster = await GetCachedDataAsync<SchemeMaster>("AllActiveSchemeForADay", queryAllActiveSchemeMaster, conn);
-                var cachedSchemeAreaDetails = await GetCachedDataAsync<SchemeAreaDetails>("AllActiveSchemeForADay", schemeAreaDetailsQuery, conn);
-                var cachedBrandDetails = await GetCachedDataAsync<SchemeBrandDetail>("AllActiveSchemeForADay", schemeBrandDetailsQuery, conn);
-                var cachedSchemeDiscountDetail = await GetCachedDataAsync<SchemeDiscountDetail>("AllActiveSchemeForADay", schemeDiscountDetailsQuery, conn);
-                var cachedChannelDetail = await GetCachedDataAsync<SchemeChannelDetail>("AllActiveSchemeForADay", schemeChannelDetailsQuery, conn);
-                var cachedSchemeSubtypeDetail = await GetCachedDataAsync<SchemeSubtypeDetail>("AllActiveSchemeForADay", schemeSubtypeDetailsQuery, conn);
-                var cachedSchemeBudgetVsApplied = await GetCachedDataAsync<SchemeBudgetVsApplied>("AllActiveSchemeForADay", schemeBudgetVsAppliedQuery, conn);
+                var cachedSchemeMaster = await GetCachedDataAsync<SchemeMaster>("ActiveSchemeMaster", queryAllActiveSchemeMaster, conn);
+                var cachedSchemeAreaDetails = await GetCachedDataAsync<SchemeAreaDetails>("ActiveSchemeAreaDetail", schemeAreaDetailsQuery, conn);
+                var cachedBrandDetails = await GetCachedDataAsync<SchemeBrandDetail>("ActiveSchemeBrandDetail", schemeBrandDetailsQuery, conn);
+                var cachedSchemeDiscountDetail = await GetCachedDataAsync<SchemeDiscountDetail>("ActiveSchemeDiscountRange", schemeDiscountDetailsQuery, conn);
+                var cachedChannelDetail = await GetCachedDataAsync<SchemeChannelDetail>("ActiveSchemeChannelExclusion", schemeChannelDetailsQuery, conn);
+                var cachedSchemeSubtypeDetail = await GetCachedDataAsync<SchemeSubtypeDetail>("ActiveSchemeSubtypeExclusion", schemeSubtypeDetailsQuery, conn);
+                var cachedSchemeBudgetVsApplied = await GetCachedDataAsync<SchemeBudgetVsApplied>("ActiveSchemeBudgetVsApplied", schemeBudgetVsAppliedQuery, conn);
 
                 return (cachedSchemeMaster, cachedSchemeAreaDetails, cachedBrandDetails, cachedSchemeDiscountDetail, cachedChannelDetail, cachedSchemeSubtypeDetail, cachedSchemeBudgetVsApplied);
             }
@@ -159,15 +182,18 @@ namespace SchemeEngine
                 string CustomerMasterQuery = "select * from RMD_ACLIST WHERE LEFT(ACID,2) = 'PA'";
                 string CompanyDetailQuery = "select * from company";
                 string vChannelHierarchyDetails = "select * from vwChannelHierarchy";
+                string PriceApprovalQuery = "select * from PRICE_APPROVAL";
+                string ActivePriceFormulaMasterQuery = "select * from PRICE_FORMULA_MASTER where TODATE > GETDATE()";
+                string MenuItemQuery = "select * from MENUITEM";
 
-                var cachedCustomerMaster = await GetCachedDataAsync<RMD_ACLIST_For_Scheme>("AllActiveSchemeForADay", CustomerMasterQuery, conn);
-                var cachedCompanyDetails = await GetCachedDataAsync<CompanyForScheme>("AllActiveSchemeForADay", CompanyDetailQuery, conn);
+                var cachedCustomerMaster = await GetCachedDataAsync<RMD_ACLIST_For_Scheme>("AllCustomer", CustomerMasterQuery, conn);
+                var cachedCompanyDetails = await GetCachedDataAsync<CompanyForScheme>("AllCompany", CompanyDetailQuery, conn);
                 
-                var cachedPriceApprovalDetails = await GetCachedDataAsync<PriceApprovalModel>("AllActiveSchemeForADay", CompanyDetailQuery, conn);
-                var cachedPriceFormulaDetails = await GetCachedDataAsync<PriceDetail>("AllActiveSchemeForADay", CompanyDetailQuery, conn);
-                var cached_VChannleHierarchyDetils = await GetCachedDataAsync<ChannelHierarchyModel>("AllActiveSchemeForADay", vChannelHierarchyDetails, conn);
+                var cachedPriceApprovalDetails = await GetCachedDataAsync<PriceApprovalModel>("AllPriceApproval", PriceApprovalQuery, conn);
+                var cachedPriceFormulaDetails = await GetCachedDataAsync<PriceDetail>("ActivePriceFormulaMaster", ActivePriceFormulaMasterQuery, conn);
+                var cached_VChannleHierarchyDetils = await GetCachedDataAsync<ChannelHierarchyModel>("vChannelHierarchy", vChannelHierarchyDetails, conn);
 
-                var cached_menuItemDetils = await GetCachedDataAsync<MenuitemModelForScheme>("AllActiveSchemeForADay", vChannelHierarchyDetails, conn);
+                var cached_menuItemDetils = await GetCachedDataAsync<MenuitemModelForScheme>("AllMenuItem", MenuItemQuery, conn);
 
                 return (cachedCustomerMaster, cachedCompanyDetails, cachedPriceApprovalDetails, cachedPriceFormulaDetails, cached_VChannleHierarchyDetils, cached_menuItemDetils);
             }
@@ -201,7 +227,7 @@ namespace SchemeEngine
         /// Finds the contract price or the scheme slabs that apply when companyId sells mcode to
         /// retailerCode, for the given retailer-level scheme type.
         /// </summary>
-        public async void SchemeSearch(string companyId, string mcode, decimal qty, string retailerCode, decimal amount, decimal totalWeight, int retailerLevelSchemeType, ConnectingUser conUser)
+        public async Task<List<SchemeResultReturnModel>> SchemeSearch(string companyId, string mcode, decimal qty, string retailerCode, decimal amount, decimal totalWeight, int retailerLevelSchemeType, ConnectingUser conUser)
         {
             List<SchemeResultReturnModel> schemeResult = new List<SchemeResultReturnModel>();
             // This check must come before loading, which reads the connection string from conUser.
@@ -286,6 +312,7 @@ namespace SchemeEngine
                     schemeResultObj.Value = schemePriceResult.ApprovedDiscount;
                     schemeResultObj.SchemeDiscountType = "AMOUNT";
                     schemeResultObj.ValueType = "AMOUNT";
+                    schemeResult.Add(schemeResultObj);
                 }
                 else
                 {
@@ -323,7 +350,7 @@ namespace SchemeEngine
                                          join c in (from v in vChannelHierarchyDetils
                                                     join s in cacheSchemeAreaDetails on new { v.DISTRIBUTOR } equals new { s.DISTRIBUTOR } into sa
                                                     from s in sa.DefaultIfEmpty()
-                                                    where v.DISTRIBUTOR == companyId
+                                                    where v.DISTRIBUTOR == companyId && s != null
                                                     select s).Distinct() on a.SchemeNo equals c.SchemeNo
                                          join d in (from sd in cacheSchemeDiscount
                                                     select new
@@ -381,8 +408,10 @@ namespace SchemeEngine
                                              SchemeNature = a.RetailerLevelScheme == 1 && a.RETAILERLEVELSCHEMETYPE == 1 ? "A"
                                              : (a.RetailerLevelScheme == 1 && a.RETAILERLEVELSCHEMETYPE == 0 ? "E" : "N")
                                          }).ToList();
+                    schemeResult.AddRange(schemeDetails);
                 }
             }
+            return schemeResult;
         }
         /// <summary>
         /// Checks that a connection string and a cache are present, then gathers every cached table

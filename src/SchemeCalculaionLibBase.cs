@@ -39,11 +39,10 @@ namespace SchemeEngine
         }
 
         /// <summary>
-        /// Declared async void, so callers cannot await completion or observe exceptions thrown
-        /// after the first await. The database is reached through conUser.userConnectionString, not
-        /// the constructor's connection string.
+        /// Returns a Task, so callers can await completion and observe exceptions. The database is
+        /// reached through conUser.userConnectionString, not the constructor's connection string.
         /// </summary>
-        public async void cacheSchemeData(ConnectingUser conUser)
+        public async Task cacheSchemeData(ConnectingUser conUser)
         {
             try
             {
@@ -57,7 +56,7 @@ namespace SchemeEngine
                 using SqlConnection conn = new SqlConnection(conUser.userConnectionString);
                 // The database is queried only when no matching cache entry is found. Within the
                 // expiry window, repeated calls return without touching the database.
-                if (!_cache.TryGetValue("AllActiveSchemeForADay", out IEnumerable<SchemeMaster> schemeMasterModels))
+                if (!_cache.TryGetValue("ActiveSchemeMaster", out IEnumerable<SchemeMaster> schemeMasterModels))
                 {
                     // TODATE is compared with the database server's clock, not this machine's. A
                     // scheme whose TODATE equals the current instant is already excluded. ToList
@@ -69,9 +68,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("AllActiveSchemeForADay", schemeMasterModels, schemeMasterCacheOptions);
+                    _cache.Set("ActiveSchemeMaster", schemeMasterModels, schemeMasterCacheOptions);
                 }
-                if (!_cache.TryGetValue("AllActiveSchemeForADay", out IEnumerable<SchemeAreaDetails> schemeAreaModels))
+                if (!_cache.TryGetValue("ActiveSchemeAreaDetail", out IEnumerable<SchemeAreaDetails> schemeAreaModels))
                 {
                     // The join repeats the same active-scheme filter so detail rows of expired
                     // schemes are never loaded.
@@ -81,9 +80,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("AllActiveSchemeForADay", schemeArea, schemeAreaOption);
+                    _cache.Set("ActiveSchemeAreaDetail", schemeArea, schemeAreaOption);
                 }
-                if (!_cache.TryGetValue("AllActiveSchemeForADay", out IEnumerable<SchemeBrandDetail> schemeBrandModels))
+                if (!_cache.TryGetValue("ActiveSchemeBrandDetail", out IEnumerable<SchemeBrandDetail> schemeBrandModels))
                 {
                     var schemeBrand = (await conn.QueryAsync<SchemeBrandDetail>("select * from SCHEME_MASTER sm join SCHEME_BRAND_DETAIL sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     schemeBrandModels = schemeBrand.ToList();
@@ -91,9 +90,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("AllActiveSchemeForADay", schemeBrand, schemeBrandOption);
+                    _cache.Set("ActiveSchemeBrandDetail", schemeBrand, schemeBrandOption);
                 }
-                if (!_cache.TryGetValue("AllActiveSchemeForADay", out IEnumerable<SchemeDiscountDetail> schemeDiscountModels))
+                if (!_cache.TryGetValue("ActiveSchemeDiscountRange", out IEnumerable<SchemeDiscountDetail> schemeDiscountModels))
                 {
                     var schemeDiscount = (await conn.QueryAsync<SchemeDiscountDetail>("select * from SCHEME_MASTER sm join SCHEME_DISCOUNT_RANGE sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     schemeDiscountModels = schemeDiscount.ToList();
@@ -101,9 +100,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("AllActiveSchemeForADay", schemeDiscount, schemeDiscountOptions);
+                    _cache.Set("ActiveSchemeDiscountRange", schemeDiscount, schemeDiscountOptions);
                 }
-                if (!_cache.TryGetValue("AllActiveSchemeForADay", out IEnumerable<SchemeChannelDetail> schemeChannelModels))
+                if (!_cache.TryGetValue("ActiveSchemeChannelExclusion", out IEnumerable<SchemeChannelDetail> schemeChannelModels))
                 {
                     var schemeChannel = (await conn.QueryAsync<SchemeChannelDetail>("select * from SCHEME_MASTER sm join SCHEME_CHANNEL_EXCLUSION sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     schemeChannelModels = schemeChannel.ToList();
@@ -111,16 +110,16 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("AllActiveSchemeForADay", schemeChannel, schemeChannelOptions);
+                    _cache.Set("ActiveSchemeChannelExclusion", schemeChannel, schemeChannelOptions);
                 }
-                if (!_cache.TryGetValue("AllActiveSchemeForADay", out IEnumerable<SchemeSubtypeDetail> schemeSubtypeModels))
+                if (!_cache.TryGetValue("ActiveSchemeSubtypeExclusion", out IEnumerable<SchemeSubtypeDetail> schemeSubtypeModels))
                 {
                     var schemeSubtype = (await conn.QueryAsync<SchemeSubtypeDetail>("select * from SCHEME_MASTER sm join SCHEME_SUBTYPE_EXCLUSION sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     MemoryCacheEntryOptions schemeSubtypeOptions = new MemoryCacheEntryOptions
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("AllActiveSchemeForADay", schemeSubtype, schemeSubtypeOptions);
+                    _cache.Set("ActiveSchemeSubtypeExclusion", schemeSubtype, schemeSubtypeOptions);
                 }
             }
             catch (Exception ex)
