@@ -199,11 +199,13 @@ namespace SchemeEngine
             }
         }
         /// <summary>
-        /// Returns the list cached under cacheKey, or runs the query with Dapper, caches the rows
-        /// and returns them. The caller owns the connection and disposes of it.
+        /// Returns the list cached under cacheKey for the connection's server and database, or runs
+        /// the query with Dapper, caches the rows and returns them. The caller owns the connection
+        /// and disposes of it.
         /// </summary>
         private async Task<IEnumerable<T>> GetCachedDataAsync<T>(string cacheKey, string query, SqlConnection conn)
         {
+            cacheKey = conn.DataSource + "/" + conn.Database + "/" + cacheKey;
             IEnumerable<T> cachedData;
             // On a cache hit the stored value is returned and the query is not run, so the
             // connection is never opened on that path.
@@ -336,7 +338,7 @@ namespace SchemeEngine
                                         .Where(m => m.MCODE == mcode && m.DISMODE == "DISCOUNTABLE")
                                         .Select(m => new 
                                         {
-                                            Weight = m.Weighable.ToUpper() switch
+                                            Weight = m.Weighable?.ToUpper() switch
                                             {
                                                 "GM" or "ML" => m.GWEIGHT / 1000,
                                                 "KG" or "LTR" => m.GWEIGHT,

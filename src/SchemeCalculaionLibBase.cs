@@ -54,9 +54,12 @@ namespace SchemeEngine
                 
                 }
                 using SqlConnection conn = new SqlConnection(conUser.userConnectionString);
+                // Each database's rows are cached under its own keys, so users of other databases
+                // sharing the cache never read them.
+                string databaseKey = conn.DataSource + "/" + conn.Database + "/";
                 // The database is queried only when no matching cache entry is found. Within the
                 // expiry window, repeated calls return without touching the database.
-                if (!_cache.TryGetValue("ActiveSchemeMaster", out IEnumerable<SchemeMaster> schemeMasterModels))
+                if (!_cache.TryGetValue(databaseKey + "ActiveSchemeMaster", out IEnumerable<SchemeMaster> schemeMasterModels))
                 {
                     // TODATE is compared with the database server's clock, not this machine's. A
                     // scheme whose TODATE equals the current instant is already excluded. ToList
@@ -68,9 +71,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("ActiveSchemeMaster", schemeMasterModels, schemeMasterCacheOptions);
+                    _cache.Set(databaseKey + "ActiveSchemeMaster", schemeMasterModels, schemeMasterCacheOptions);
                 }
-                if (!_cache.TryGetValue("ActiveSchemeAreaDetail", out IEnumerable<SchemeAreaDetails> schemeAreaModels))
+                if (!_cache.TryGetValue(databaseKey + "ActiveSchemeAreaDetail", out IEnumerable<SchemeAreaDetails> schemeAreaModels))
                 {
                     // The join repeats the same active-scheme filter so detail rows of expired
                     // schemes are never loaded.
@@ -80,9 +83,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("ActiveSchemeAreaDetail", schemeArea, schemeAreaOption);
+                    _cache.Set(databaseKey + "ActiveSchemeAreaDetail", schemeArea, schemeAreaOption);
                 }
-                if (!_cache.TryGetValue("ActiveSchemeBrandDetail", out IEnumerable<SchemeBrandDetail> schemeBrandModels))
+                if (!_cache.TryGetValue(databaseKey + "ActiveSchemeBrandDetail", out IEnumerable<SchemeBrandDetail> schemeBrandModels))
                 {
                     var schemeBrand = (await conn.QueryAsync<SchemeBrandDetail>("select * from SCHEME_MASTER sm join SCHEME_BRAND_DETAIL sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     schemeBrandModels = schemeBrand.ToList();
@@ -90,9 +93,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("ActiveSchemeBrandDetail", schemeBrand, schemeBrandOption);
+                    _cache.Set(databaseKey + "ActiveSchemeBrandDetail", schemeBrand, schemeBrandOption);
                 }
-                if (!_cache.TryGetValue("ActiveSchemeDiscountRange", out IEnumerable<SchemeDiscountDetail> schemeDiscountModels))
+                if (!_cache.TryGetValue(databaseKey + "ActiveSchemeDiscountRange", out IEnumerable<SchemeDiscountDetail> schemeDiscountModels))
                 {
                     var schemeDiscount = (await conn.QueryAsync<SchemeDiscountDetail>("select * from SCHEME_MASTER sm join SCHEME_DISCOUNT_RANGE sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     schemeDiscountModels = schemeDiscount.ToList();
@@ -100,9 +103,9 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("ActiveSchemeDiscountRange", schemeDiscount, schemeDiscountOptions);
+                    _cache.Set(databaseKey + "ActiveSchemeDiscountRange", schemeDiscount, schemeDiscountOptions);
                 }
-                if (!_cache.TryGetValue("ActiveSchemeChannelExclusion", out IEnumerable<SchemeChannelDetail> schemeChannelModels))
+                if (!_cache.TryGetValue(databaseKey + "ActiveSchemeChannelExclusion", out IEnumerable<SchemeChannelDetail> schemeChannelModels))
                 {
                     var schemeChannel = (await conn.QueryAsync<SchemeChannelDetail>("select * from SCHEME_MASTER sm join SCHEME_CHANNEL_EXCLUSION sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     schemeChannelModels = schemeChannel.ToList();
@@ -110,16 +113,16 @@ namespace SchemeEngine
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("ActiveSchemeChannelExclusion", schemeChannel, schemeChannelOptions);
+                    _cache.Set(databaseKey + "ActiveSchemeChannelExclusion", schemeChannel, schemeChannelOptions);
                 }
-                if (!_cache.TryGetValue("ActiveSchemeSubtypeExclusion", out IEnumerable<SchemeSubtypeDetail> schemeSubtypeModels))
+                if (!_cache.TryGetValue(databaseKey + "ActiveSchemeSubtypeExclusion", out IEnumerable<SchemeSubtypeDetail> schemeSubtypeModels))
                 {
                     var schemeSubtype = (await conn.QueryAsync<SchemeSubtypeDetail>("select * from SCHEME_MASTER sm join SCHEME_SUBTYPE_EXCLUSION sa on sm.SCHEMENO = sa.SCHEMENO where sm.TODATE > GETDATE()"));
                     MemoryCacheEntryOptions schemeSubtypeOptions = new MemoryCacheEntryOptions
                     {
                         AbsoluteExpirationRelativeToNow = TimeSpan.FromHours(15)
                     };
-                    _cache.Set("ActiveSchemeSubtypeExclusion", schemeSubtype, schemeSubtypeOptions);
+                    _cache.Set(databaseKey + "ActiveSchemeSubtypeExclusion", schemeSubtype, schemeSubtypeOptions);
                 }
             }
             catch (Exception ex)

@@ -26,9 +26,9 @@ namespace SchemeEngine.Tests
         private void DeleteSchemes() =>
             _db.Execute("TRUNCATE SCHEME_MASTER, SCHEME_AREA_DETAIL, SCHEME_BRAND_DETAIL, SCHEME_DISCOUNT_RANGE");
 
-        private async Task<decimal> Scheme1Discount() =>
-            (await _lib.SearchSchemeAndCalculate(_user, new List<SchemeRequest> {
-                new SchemeRequest { CompanyId = "D1", RetailerCode = "PA001", Mcode = "ITEM2", Qty = 25 } })).result.Single().Discount;
+        private async Task<IEnumerable<decimal>> Scheme1Discounts(ConnectingUser user) =>
+            (await _lib.SearchSchemeAndCalculate(user, new List<SchemeRequest> {
+                new SchemeRequest { CompanyId = "D1", RetailerCode = "PA001", Mcode = "ITEM2", Qty = 25 } })).result.Select(r => r.Discount);
 
         [Fact]
         public async Task LoadCachedOtherTable_reads_each_table_into_its_model_once()
@@ -54,8 +54,10 @@ namespace SchemeEngine.Tests
         {
             await _lib.cacheSchemeData(_user);
             DeleteSchemes();
+            var otherDatabaseUser = new ConnectingUser { userConnectionString = _db.ConnectionString.Replace("Database=", "Database=other_") };
 
-            Assert.Equal(75m, await Scheme1Discount());
+            Assert.Equal(75m, Assert.Single(await Scheme1Discounts(_user)));
+            Assert.Empty(await Scheme1Discounts(otherDatabaseUser));
         }
 
         [Fact]
@@ -69,7 +71,7 @@ namespace SchemeEngine.Tests
             DeleteSchemes();
 
             Assert.Equal(13, _cache.Count);
-            Assert.Equal(75m, await Scheme1Discount());
+            Assert.Equal(75m, Assert.Single(await Scheme1Discounts(_user)));
         }
     }
 }

@@ -33,6 +33,8 @@ namespace SchemeEngine.Tests
         [Fact]
         public async Task SearchSchemeAndCalculate_gives_contract_price_and_highest_reached_slab()
         {
+            _db.Insert("MENUITEM", new { MCODE = "ITEM2", DISMODE = "DISCOUNTABLE", GWEIGHT = 1m }); // sold by the piece: no weight unit
+
             Assert.Equal(new List<(string, string, decimal)> { ("ITEM1", "CP1", 60m), ("ITEM2", "S1", 75m) },
                 await Discounts(Line("ITEM1", 4), Line("ITEM2", 25)));
         }
