@@ -93,20 +93,20 @@ namespace SchemeEngine
                 IEnumerable<SchemeBrandDetail> cacheSchemeBrandDetails = cachedData.ActiveSchemeBrandDetailList;
                 IEnumerable<SchemeDiscountDetail> cacheSchemeDiscount = cachedData.ActiveSchemeDiscountList;
                 IEnumerable<CompanyForScheme> CompanyDetails = cachedData.CompanyList;
-                IEnumerable<RMD_ACLIST_For_Scheme> CusmterDetails = cachedData.AllCustomerList;
-                IEnumerable<ChannelHierarchyModel> vChannelHierarchyDetils = cachedData.vChannelHierarchyList;
+                IEnumerable<RMD_ACLIST_For_Scheme> CustomerDetails = cachedData.AllCustomerList;
+                IEnumerable<ChannelHierarchyModel> vChannelHierarchyDetails = cachedData.vChannelHierarchyList;
                 IEnumerable<PriceApprovalModel> PriceApprovalDetail = cachedData.AllPriceApprovalList;
                 IEnumerable<PriceDetail> PriceFormulaDetails = cachedData.ActivePriceFormulaMaster;
                 IEnumerable<MenuitemModelForScheme> menuItemDetails = cachedData.MenuItemList;
                 IEnumerable<SchemeBudgetVsApplied> schemeBudgetVsApplied = cachedData.SchemeBudgetVsAppliedList;
-                var aaa = cacheSchemeBrandDetails
+                var activeSchemeBrandRows = cacheSchemeBrandDetails
                                                .Join(cacheSchemeMaster,
                                                      a => a.SchemeNo,
                                                      b => b.SchemeNo,
                                                      (a, b) => new { a, b })
                                                .Join(cacheSchemeAreaDetails
                                                         .Where(sad => sad.DISTRIBUTOR == "ALL"
-                                                        || CusmterDetails.Select(c => c.COMPANYID).Contains(sad.DISTRIBUTOR)),
+                                                        || CustomerDetails.Select(c => c.COMPANYID).Contains(sad.DISTRIBUTOR)),
                                                      a => a.a.SchemeNo,
                                                      x => x.SchemeNo,
                                                      (a, x) => new { a, x })
@@ -138,7 +138,7 @@ namespace SchemeEngine
             IEnumerable<SchemeBudgetVsApplied>)> LoadCachedSchemeDetails(string userConnectionString){
             using (SqlConnection conn = new SqlConnection(userConnectionString))
             {
-                // Active Schme Details 
+                // Active Scheme Details 
                 string queryAllActiveSchemeMaster = "select * from SCHEME_MASTER where TODATE > GETDATE()";
                 string schemeAreaDetailsQuery = @"select * from SCHEME_MASTER sm 
                                           join SCHEME_AREA_DETAIL sa on sm.SCHEMENO = sa.SCHEMENO 
@@ -178,10 +178,10 @@ namespace SchemeEngine
         {
             using (SqlConnection conn = new SqlConnection(userConnectionString))
             {
-                // Active Schme Other Details 
+                // Active Scheme Other Details 
                 string CustomerMasterQuery = "select * from RMD_ACLIST WHERE LEFT(ACID,2) = 'PA'";
                 string CompanyDetailQuery = "select * from company";
-                string vChannelHierarchyDetails = "select * from vwChannelHierarchy";
+                string vChannelHierarchyQuery = "select * from vwChannelHierarchy";
                 string PriceApprovalQuery = "select * from PRICE_APPROVAL";
                 string ActivePriceFormulaMasterQuery = "select * from PRICE_FORMULA_MASTER where TODATE > GETDATE()";
                 string MenuItemQuery = "select * from MENUITEM";
@@ -191,11 +191,11 @@ namespace SchemeEngine
                 
                 var cachedPriceApprovalDetails = await GetCachedDataAsync<PriceApprovalModel>("AllPriceApproval", PriceApprovalQuery, conn);
                 var cachedPriceFormulaDetails = await GetCachedDataAsync<PriceDetail>("ActivePriceFormulaMaster", ActivePriceFormulaMasterQuery, conn);
-                var cached_VChannleHierarchyDetils = await GetCachedDataAsync<ChannelHierarchyModel>("vChannelHierarchy", vChannelHierarchyDetails, conn);
+                var cachedChannelHierarchyDetails = await GetCachedDataAsync<ChannelHierarchyModel>("vChannelHierarchy", vChannelHierarchyQuery, conn);
 
-                var cached_menuItemDetils = await GetCachedDataAsync<MenuitemModelForScheme>("AllMenuItem", MenuItemQuery, conn);
+                var cachedMenuItemDetails = await GetCachedDataAsync<MenuitemModelForScheme>("AllMenuItem", MenuItemQuery, conn);
 
-                return (cachedCustomerMaster, cachedCompanyDetails, cachedPriceApprovalDetails, cachedPriceFormulaDetails, cached_VChannleHierarchyDetils, cached_menuItemDetils);
+                return (cachedCustomerMaster, cachedCompanyDetails, cachedPriceApprovalDetails, cachedPriceFormulaDetails, cachedChannelHierarchyDetails, cachedMenuItemDetails);
             }
         }
         /// <summary>
@@ -245,8 +245,8 @@ namespace SchemeEngine
             IEnumerable<SchemeBrandDetail> cacheSchemeBrandDetails = cachedData.ActiveSchemeBrandDetailList;
             IEnumerable<SchemeDiscountDetail> cacheSchemeDiscount = cachedData.ActiveSchemeDiscountList;
             IEnumerable<CompanyForScheme> CompanyDetails = cachedData.CompanyList;
-            IEnumerable<RMD_ACLIST_For_Scheme> CusmterDetails = cachedData.AllCustomerList;
-            IEnumerable<ChannelHierarchyModel> vChannelHierarchyDetils = cachedData.vChannelHierarchyList;
+            IEnumerable<RMD_ACLIST_For_Scheme> CustomerDetails = cachedData.AllCustomerList;
+            IEnumerable<ChannelHierarchyModel> vChannelHierarchyDetails = cachedData.vChannelHierarchyList;
             IEnumerable<PriceApprovalModel> PriceApprovalDetail = cachedData.AllPriceApprovalList;
             IEnumerable<PriceDetail> PriceFormulaDetails = cachedData.ActivePriceFormulaMaster;
             IEnumerable<MenuitemModelForScheme> menuItemDetails = cachedData.MenuItemList;
@@ -264,7 +264,7 @@ namespace SchemeEngine
 
                 // If the retailer code matches no customer, customerID stays null, and only
                 // approvals with a null RETAILERCODE can then match.
-                customerID = CusmterDetails
+                customerID = CustomerDetails
                     .Where(r => r.ACID == retailerCode)
                     .Select(r => r.customerID)
                     .FirstOrDefault();
@@ -318,9 +318,9 @@ namespace SchemeEngine
                 }
                 else
                 {
-                    // Retrieve customer and channelHeracy details
-                    var tradeDetails = CusmterDetails
-                                        .Join(vChannelHierarchyDetils,
+                    // Retrieve customer and channel hierarchy details
+                    var tradeDetails = CustomerDetails
+                                        .Join(vChannelHierarchyDetails,
                                               a => a.OutletType,
                                               b => b.OutletTypeCode,
                                               (a, b) => new { a, b })
@@ -349,7 +349,7 @@ namespace SchemeEngine
                     // Scheme Structured Wise
                     var schemeDetails = (from a in cacheSchemeMaster
                                          join b in cacheSchemeBrandDetails on a.SchemeNo equals b.SchemeNo
-                                         join c in (from v in vChannelHierarchyDetils
+                                         join c in (from v in vChannelHierarchyDetails
                                                     join s in cacheSchemeAreaDetails on new { v.DISTRIBUTOR } equals new { s.DISTRIBUTOR } into sa
                                                     from s in sa.DefaultIfEmpty()
                                                     where v.DISTRIBUTOR == companyId && s != null

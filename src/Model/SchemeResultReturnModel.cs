@@ -6,11 +6,11 @@ namespace SchemeEngine.Model
     public class SchemeResultReturnModel
     {
         /// <summary>
-        /// Get the indentifier of the Scheme
+        /// Get the identifier of the Scheme
         /// </summary>
         public string? SchemeNo { get; set; }
         /// <summary>
-        /// Get th total budget amount
+        /// Get the total budget amount
         /// </summary>
         public decimal Budget { get; set; }
         /// <summary>
