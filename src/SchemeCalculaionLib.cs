@@ -91,14 +91,7 @@ namespace SchemeEngine
                 IEnumerable<SchemeMaster> cacheSchemeMaster = cachedData.ActiveSchemeMasterList;
                 IEnumerable<SchemeAreaDetails> cacheSchemeAreaDetails = cachedData.ActiveSchemeAreaDetailsList;
                 IEnumerable<SchemeBrandDetail> cacheSchemeBrandDetails = cachedData.ActiveSchemeBrandDetailList;
-                IEnumerable<SchemeDiscountDetail> cacheSchemeDiscount = cachedData.ActiveSchemeDiscountList;
-                IEnumerable<CompanyForScheme> CompanyDetails = cachedData.CompanyList;
                 IEnumerable<RMD_ACLIST_For_Scheme> CustomerDetails = cachedData.AllCustomerList;
-                IEnumerable<ChannelHierarchyModel> vChannelHierarchyDetails = cachedData.vChannelHierarchyList;
-                IEnumerable<PriceApprovalModel> PriceApprovalDetail = cachedData.AllPriceApprovalList;
-                IEnumerable<PriceDetail> PriceFormulaDetails = cachedData.ActivePriceFormulaMaster;
-                IEnumerable<MenuitemModelForScheme> menuItemDetails = cachedData.MenuItemList;
-                IEnumerable<SchemeBudgetVsApplied> schemeBudgetVsApplied = cachedData.SchemeBudgetVsAppliedList;
                 var activeSchemeBrandRows = cacheSchemeBrandDetails
                                                .Join(cacheSchemeMaster,
                                                      a => a.SchemeNo,
@@ -118,7 +111,7 @@ namespace SchemeEngine
                                                .Distinct()
                                                .ToList();
             }
-            catch (Exception e)
+            catch (Exception)
             {
 
                 throw;
@@ -252,166 +245,161 @@ namespace SchemeEngine
             IEnumerable<MenuitemModelForScheme> menuItemDetails = cachedData.MenuItemList;
             IEnumerable<SchemeBudgetVsApplied> schemeBudgetVsApplied = cachedData.SchemeBudgetVsAppliedList;
 
-            // The lookups below read only the cached lists.
-            using (SqlConnection conn = new SqlConnection(conUser.userConnectionString))
-            {
-
-                string customerID = string.Empty;
-                string relevantCompanyId = CompanyDetails
-                                            .Where(c => c.COMPANYID == companyId)
-                                            .Select(c => c.COMPANYID)
-                                            .FirstOrDefault();
-
-                // If the retailer code matches no customer, customerID stays null, and only
-                // approvals with a null RETAILERCODE can then match.
-                customerID = CustomerDetails
-                    .Where(r => r.ACID == retailerCode)
-                    .Select(r => r.customerID)
-                    .FirstOrDefault();
-
-
-                // A contract price approved for this retailer and item takes precedence over the
-                // scheme search. An approval counts only if it is approved (isApproved == 1) and
-                // today falls inside VALIDFROM..VALIDTO. For type PRICE, the discount is the
-                // distributor selling price minus the approved rate, e.g. 120 - 105 = 15 per unit.
-                // For any other type, APPROVEDDISCOUNT is a percentage of that price, e.g. 120 * 5
-                // / 100 = 6. If several approvals match, FirstOrDefault keeps whichever comes
-                // first in cache order.
-                var schemePriceResult = PriceApprovalDetail
-                                  .Join(PriceFormulaDetails,
-                                        a => a.PRODUCTCODE,
-                                        b => b.MCODE,
-                                        (a, b) => new { a, b })
-                                  .Where(a => a.a.PRODUCTCODE == mcode &&
-                                              a.a.RETAILERCODE == customerID &&
-                                              a.a.VALIDFROM <= DateTime.Now &&
-                                              a.a.VALIDTO >= DateTime.Now &&
-                                              a.a.isApproved == 1)
-                                  .Select(a => new {
-                                      a.a.SCHEMENO,
-                                      ApprovedDiscount = a.a.TYPE == "PRICE" ? (a.b.DISTSELLINGPRICE - a.a.APPROVEDSELLINGRATE) :
-                                        (a.b.DISTSELLINGPRICE * a.a.APPROVEDDISCOUNT) / 100 })
-                                  .FirstOrDefault();
-                // A zero discount is treated like no approval, so the scheme search below runs
-                // instead.
-                if (schemePriceResult != null && schemePriceResult.ApprovedDiscount != decimal.Zero)
-                {
-                    var schemeResultObj = new SchemeResultReturnModel();
-                    schemeResultObj.SchemeNo = schemePriceResult.SCHEMENO;
-                    schemeResultObj.SchemeDescription = "CONTRACTPRICE";
-                    schemeResultObj.Type = "PRICE";
-                    schemeResultObj.SchemeType = "AMOUNT";
-                    schemeResultObj.Budget = 0;
-                    schemeResultObj.Claimable = 1;
-                    schemeResultObj.ProRata = 0;
-                    schemeResultObj.QPS = 0;
-                    schemeResultObj.Combi = 0;
-                    schemeResultObj.RetailerLevelScheme = 0;
-                    schemeResultObj.BudgetLevel = string.Empty;
-                    schemeResultObj.AreaBudget = 0;
-                    schemeResultObj.AboveQty = 0;
-                    schemeResultObj.Unit = "EACH";
-                    schemeResultObj.Value = schemePriceResult.ApprovedDiscount;
-                    schemeResultObj.SchemeDiscountType = "AMOUNT";
-                    schemeResultObj.ValueType = "AMOUNT";
-                    schemeResult.Add(schemeResultObj);
-                }
-                else
-                {
-                    // Retrieve customer and channel hierarchy details
-                    var tradeDetails = CustomerDetails
-                                        .Join(vChannelHierarchyDetails,
-                                              a => a.OutletType,
-                                              b => b.OutletTypeCode,
-                                              (a, b) => new { a, b })
-                                        .Where(a => a.a.ACID == retailerCode)
-                                        .Select(a => new
-                                        {
-                                            TradeChannel = a.b.TradeChannelName,
-                                            TradeType = a.b.TradeTypeName,
-                                            OutletType = a.b.OutletTypeCode,
-                                        })
+            string customerID = string.Empty;
+            string relevantCompanyId = CompanyDetails
+                                        .Where(c => c.COMPANYID == companyId)
+                                        .Select(c => c.COMPANYID)
                                         .FirstOrDefault();
 
-                    // Get mcode weight details
-                    var mcodeweight = menuItemDetails
-                                        .Where(m => m.MCODE == mcode && m.DISMODE == "DISCOUNTABLE")
-                                        .Select(m => new 
+            // If the retailer code matches no customer, customerID stays null, and only
+            // approvals with a null RETAILERCODE can then match.
+            customerID = CustomerDetails
+                .Where(r => r.ACID == retailerCode)
+                .Select(r => r.customerID)
+                .FirstOrDefault();
+
+
+            // A contract price approved for this retailer and item takes precedence over the
+            // scheme search. An approval counts only if it is approved (isApproved == 1) and
+            // today falls inside VALIDFROM..VALIDTO. For type PRICE, the discount is the
+            // distributor selling price minus the approved rate, e.g. 120 - 105 = 15 per unit.
+            // For any other type, APPROVEDDISCOUNT is a percentage of that price, e.g. 120 * 5
+            // / 100 = 6. If several approvals match, FirstOrDefault keeps whichever comes
+            // first in cache order.
+            var schemePriceResult = PriceApprovalDetail
+                              .Join(PriceFormulaDetails,
+                                    a => a.PRODUCTCODE,
+                                    b => b.MCODE,
+                                    (a, b) => new { a, b })
+                              .Where(a => a.a.PRODUCTCODE == mcode &&
+                                          a.a.RETAILERCODE == customerID &&
+                                          a.a.VALIDFROM <= DateTime.Now &&
+                                          a.a.VALIDTO >= DateTime.Now &&
+                                          a.a.isApproved == 1)
+                              .Select(a => new {
+                                  a.a.SCHEMENO,
+                                  ApprovedDiscount = a.a.TYPE == "PRICE" ? (a.b.DISTSELLINGPRICE - a.a.APPROVEDSELLINGRATE) :
+                                    (a.b.DISTSELLINGPRICE * a.a.APPROVEDDISCOUNT) / 100 })
+                              .FirstOrDefault();
+            // A zero discount is treated like no approval, so the scheme search below runs
+            // instead.
+            if (schemePriceResult != null && schemePriceResult.ApprovedDiscount != decimal.Zero)
+            {
+                var schemeResultObj = new SchemeResultReturnModel();
+                schemeResultObj.SchemeNo = schemePriceResult.SCHEMENO;
+                schemeResultObj.SchemeDescription = "CONTRACTPRICE";
+                schemeResultObj.Type = "PRICE";
+                schemeResultObj.SchemeType = "AMOUNT";
+                schemeResultObj.Budget = 0;
+                schemeResultObj.Claimable = 1;
+                schemeResultObj.ProRata = 0;
+                schemeResultObj.QPS = 0;
+                schemeResultObj.Combi = 0;
+                schemeResultObj.RetailerLevelScheme = 0;
+                schemeResultObj.BudgetLevel = string.Empty;
+                schemeResultObj.AreaBudget = 0;
+                schemeResultObj.AboveQty = 0;
+                schemeResultObj.Unit = "EACH";
+                schemeResultObj.Value = schemePriceResult.ApprovedDiscount;
+                schemeResultObj.SchemeDiscountType = "AMOUNT";
+                schemeResultObj.ValueType = "AMOUNT";
+                schemeResult.Add(schemeResultObj);
+            }
+            else
+            {
+                // Retrieve customer and channel hierarchy details
+                var tradeDetails = CustomerDetails
+                                    .Join(vChannelHierarchyDetails,
+                                          a => a.OutletType,
+                                          b => b.OutletTypeCode,
+                                          (a, b) => new { a, b })
+                                    .Where(a => a.a.ACID == retailerCode)
+                                    .Select(a => new
+                                    {
+                                        TradeChannel = a.b.TradeChannelName,
+                                        TradeType = a.b.TradeTypeName,
+                                        OutletType = a.b.OutletTypeCode,
+                                    })
+                                    .FirstOrDefault();
+
+                // Get mcode weight details
+                var mcodeweight = menuItemDetails
+                                    .Where(m => m.MCODE == mcode && m.DISMODE == "DISCOUNTABLE")
+                                    .Select(m => new 
+                                    {
+                                        Weight = m.Weighable?.ToUpper() switch
                                         {
-                                            Weight = m.Weighable?.ToUpper() switch
-                                            {
-                                                "GM" or "ML" => m.GWEIGHT / 1000,
-                                                "KG" or "LTR" => m.GWEIGHT,
-                                                _ => 0
-                                            }
-                                        })
-                                        .FirstOrDefault()?.Weight;
-                    // Scheme Structured Wise
-                    var schemeDetails = (from a in cacheSchemeMaster
-                                         join b in cacheSchemeBrandDetails on a.SchemeNo equals b.SchemeNo
-                                         join c in (from v in vChannelHierarchyDetails
-                                                    join s in cacheSchemeAreaDetails on new { v.DISTRIBUTOR } equals new { s.DISTRIBUTOR } into sa
-                                                    from s in sa.DefaultIfEmpty()
-                                                    where v.DISTRIBUTOR == companyId && s != null
-                                                    select s).Distinct() on a.SchemeNo equals c.SchemeNo
-                                         join d in (from sd in cacheSchemeDiscount
-                                                    select new
-                                                    {
-                                                        sd.SchemeNo,
-                                                        sd.AboveQty,
-                                                        sd.ValueType,
-                                                        sd.SchemeType,
-                                                        Unit = sd.Uom,
-                                                        sd.Value,
-                                                        NextAboveQty = cacheSchemeDiscount
-                                                                        .Where(n => n.SchemeNo == sd.SchemeNo
-                                                                        && n.AboveQty > sd.AboveQty)
-                                                                        .OrderBy(n => n.AboveQty)
-                                                                        .Select(n => n.AboveQty)
-                                                                        .FirstOrDefault()
-                                                    }) on a.SchemeNo equals d.SchemeNo
-                                         join e in schemeBudgetVsApplied
-                                              on new { a.SchemeNo, COMPANYID = companyId }
-                                              equals new { e.SchemeNo, e.COMPANYID } into se
-                                         from e in se.DefaultIfEmpty()
-                                         where a.FROMDATE <= DateTime.Today
-                                               && a.TODATE >= DateTime.Today
-                                               && (string.IsNullOrEmpty(b.DISTRIBUTOR)
-                                               || b.DISTRIBUTOR == "All"
-                                               || b.DISTRIBUTOR == companyId)
-                                               && (string.IsNullOrEmpty(b.MCode)
-                                               || b.MCode == mcode)
-                                               && (b.Channel == tradeDetails?.TradeChannel
-                                               || b.Channel == tradeDetails?.TradeType
-                                               || b.Channel == tradeDetails?.OutletType)
-                                               && a.STATUS == 1
-                                               && a.RETAILERLEVELSCHEMETYPE == retailerLevelSchemeType
-                                         select new SchemeResultReturnModel()
-                                         {
-                                             SchemeNo = a.SchemeNo,
-                                             SchemeDescription = a.SchemeDescription,
-                                             Type = a.Type,
-                                             SchemeType = a.SchemeType,
-                                             Budget = a.Budget,
-                                             RemainingBudget = 0,
-                                             MCODE = b.MCode,
-                                             Claimable = a.Claimable,
-                                             ProRata = a.Prorata,
-                                             QPS = a.Qps,
-                                             Combi = a.Combi,
-                                             RetailerLevelScheme = a.RetailerLevelScheme,
-                                             BudgetLevel = a.BudgetLevel,
-                                             AreaBudget = 0,
-                                             AboveQty = d.AboveQty,
-                                             Unit = d.Unit,
-                                             Value = d.Value,
-                                             SchemeDiscountType = d.SchemeType,
-                                             ValueType = d.ValueType,
-                                             SchemeNature = a.RetailerLevelScheme == 1 && a.RETAILERLEVELSCHEMETYPE == 1 ? "A"
-                                             : (a.RetailerLevelScheme == 1 && a.RETAILERLEVELSCHEMETYPE == 0 ? "E" : "N")
-                                         }).ToList();
-                    schemeResult.AddRange(schemeDetails);
-                }
+                                            "GM" or "ML" => m.GWEIGHT / 1000,
+                                            "KG" or "LTR" => m.GWEIGHT,
+                                            _ => 0
+                                        }
+                                    })
+                                    .FirstOrDefault()?.Weight;
+                // Scheme Structured Wise
+                var schemeDetails = (from a in cacheSchemeMaster
+                                     join b in cacheSchemeBrandDetails on a.SchemeNo equals b.SchemeNo
+                                     join c in (from v in vChannelHierarchyDetails
+                                                join s in cacheSchemeAreaDetails on new { v.DISTRIBUTOR } equals new { s.DISTRIBUTOR } into sa
+                                                from s in sa.DefaultIfEmpty()
+                                                where v.DISTRIBUTOR == companyId && s != null
+                                                select s).Distinct() on a.SchemeNo equals c.SchemeNo
+                                     join d in (from sd in cacheSchemeDiscount
+                                                select new
+                                                {
+                                                    sd.SchemeNo,
+                                                    sd.AboveQty,
+                                                    sd.ValueType,
+                                                    sd.SchemeType,
+                                                    Unit = sd.Uom,
+                                                    sd.Value,
+                                                    NextAboveQty = cacheSchemeDiscount
+                                                                    .Where(n => n.SchemeNo == sd.SchemeNo
+                                                                    && n.AboveQty > sd.AboveQty)
+                                                                    .OrderBy(n => n.AboveQty)
+                                                                    .Select(n => n.AboveQty)
+                                                                    .FirstOrDefault()
+                                                }) on a.SchemeNo equals d.SchemeNo
+                                     join e in schemeBudgetVsApplied
+                                          on new { a.SchemeNo, COMPANYID = companyId }
+                                          equals new { e.SchemeNo, e.COMPANYID } into se
+                                     from e in se.DefaultIfEmpty()
+                                     where a.FROMDATE <= DateTime.Today
+                                           && a.TODATE >= DateTime.Today
+                                           && (string.IsNullOrEmpty(b.DISTRIBUTOR)
+                                           || b.DISTRIBUTOR == "All"
+                                           || b.DISTRIBUTOR == companyId)
+                                           && (string.IsNullOrEmpty(b.MCode)
+                                           || b.MCode == mcode)
+                                           && (b.Channel == tradeDetails?.TradeChannel
+                                           || b.Channel == tradeDetails?.TradeType
+                                           || b.Channel == tradeDetails?.OutletType)
+                                           && a.STATUS == 1
+                                           && a.RETAILERLEVELSCHEMETYPE == retailerLevelSchemeType
+                                     select new SchemeResultReturnModel()
+                                     {
+                                         SchemeNo = a.SchemeNo,
+                                         SchemeDescription = a.SchemeDescription,
+                                         Type = a.Type,
+                                         SchemeType = a.SchemeType,
+                                         Budget = a.Budget,
+                                         RemainingBudget = 0,
+                                         MCODE = b.MCode,
+                                         Claimable = a.Claimable,
+                                         ProRata = a.Prorata,
+                                         QPS = a.Qps,
+                                         Combi = a.Combi,
+                                         RetailerLevelScheme = a.RetailerLevelScheme,
+                                         BudgetLevel = a.BudgetLevel,
+                                         AreaBudget = 0,
+                                         AboveQty = d.AboveQty,
+                                         Unit = d.Unit,
+                                         Value = d.Value,
+                                         SchemeDiscountType = d.SchemeType,
+                                         ValueType = d.ValueType,
+                                         SchemeNature = a.RetailerLevelScheme == 1 && a.RETAILERLEVELSCHEMETYPE == 1 ? "A"
+                                         : (a.RetailerLevelScheme == 1 && a.RETAILERLEVELSCHEMETYPE == 0 ? "E" : "N")
+                                     }).ToList();
+                schemeResult.AddRange(schemeDetails);
             }
             return schemeResult;
         }

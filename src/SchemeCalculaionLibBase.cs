@@ -17,7 +17,6 @@ namespace SchemeEngine
     {
         private readonly string _connectionString;
         private readonly IMemoryCache _cache;
-        private string connectionString;
 
         /// <summary>
         /// This overload never sets the cache, so calling cacheSchemeData on an instance built this
@@ -25,7 +24,7 @@ namespace SchemeEngine
         /// </summary>
         public SchemeCalculaionLibBase(string connectionString)
         {
-            this.connectionString = connectionString;
+            _connectionString = connectionString;
         }
 
         /// <summary>
@@ -125,7 +124,7 @@ namespace SchemeEngine
                     _cache.Set(databaseKey + "ActiveSchemeSubtypeExclusion", schemeSubtype, schemeSubtypeOptions);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // A bare throw keeps the original stack trace.
                 throw;
