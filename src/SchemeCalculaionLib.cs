@@ -198,7 +198,7 @@ namespace SchemeEngine
         /// </summary>
         private async Task<IEnumerable<T>> GetCachedDataAsync<T>(string cacheKey, string query, SqlConnection conn)
         {
-            cacheKey = conn.DataSource + "/" + conn.Database + "/" + cacheKey;
+            cacheKey = DatabaseKey(conn) + cacheKey;
             IEnumerable<T> cachedData;
             // On a cache hit the stored value is returned and the query is not run, so the
             // connection is never opened on that path.

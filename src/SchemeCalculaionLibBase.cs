@@ -55,7 +55,7 @@ namespace SchemeEngine
                 using SqlConnection conn = new SqlConnection(conUser.userConnectionString);
                 // Each database's rows are cached under its own keys, so users of other databases
                 // sharing the cache never read them.
-                string databaseKey = conn.DataSource + "/" + conn.Database + "/";
+                string databaseKey = DatabaseKey(conn);
                 // The database is queried only when no matching cache entry is found. Within the
                 // expiry window, repeated calls return without touching the database.
                 if (!_cache.TryGetValue(databaseKey + "ActiveSchemeMaster", out IEnumerable<SchemeMaster> schemeMasterModels))
@@ -131,7 +131,10 @@ namespace SchemeEngine
             }
          }
 
-
-
+        /// <summary>
+        /// The start of every cache key for the connection's server and database, the same in this
+        /// class and in SchemeCalculaionLib.
+        /// </summary>
+        protected static string DatabaseKey(SqlConnection conn) => conn.DataSource + "/" + conn.Database + "/";
     }
 }
